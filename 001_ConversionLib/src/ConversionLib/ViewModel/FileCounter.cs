@@ -1,0 +1,12 @@
+namespace ConversionLib.ViewModel
+{
+    /// <summary>
+    /// Has no members yet.
+    /// </summary>
+    public class FileCounter
+    {
+
+        public FileCounter()
+        {}
+    }
+}
