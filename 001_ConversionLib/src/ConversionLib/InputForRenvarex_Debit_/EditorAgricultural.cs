@@ -1,6 +1,3 @@
-using CamtAgroBankClass;
-using ConversionLib.Helpers;
-using ConversionLib.Interfaces;
 using ConversionLib.ViewModel;
 using System;
 using System.Collections.Generic;

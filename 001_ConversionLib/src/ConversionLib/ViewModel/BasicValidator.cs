@@ -355,5 +355,25 @@ namespace ConversionLib.ViewModel
             }
             return new AbstractVMvalidator.ValidationEventArgs { Result = (match.Success & tmpResult), ErrorCd = AbstractVMvalidator.ValidationEventArgs.ErrorCdVals.SigningDate };
         }
+
+        public override AbstractVMvalidator.ValidationEventArgs DueDate(string input)
+        {
+            // Same dd/MM/yyyy parse as SigningDate, but the date must be today or later.
+            DateTime dt;
+            bool result = input != null && System.DateTime.TryParseExact(input, "dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out dt) && dt.Date >= System.DateTime.Now.Date;
+            return new AbstractVMvalidator.ValidationEventArgs { Result = result, ErrorCd = AbstractVMvalidator.ValidationEventArgs.ErrorCdVals.DueDate };
+        }
+
+        public override AbstractVMvalidator.ValidationEventArgs SequenceType(string input)
+        {
+            if (input == null)
+            {
+                return new AbstractVMvalidator.ValidationEventArgs { Result = false, ErrorCd = AbstractVMvalidator.ValidationEventArgs.ErrorCdVals.SequenceType };
+            }
+
+            Match match = Regex.Match(input, @"^(FRST|OOFF|RCUR|FNAL)$");
+
+            return new AbstractVMvalidator.ValidationEventArgs { Result = match.Success, ErrorCd = AbstractVMvalidator.ValidationEventArgs.ErrorCdVals.SequenceType };
+        }
     }
 }
