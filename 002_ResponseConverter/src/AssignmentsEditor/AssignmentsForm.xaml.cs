@@ -457,13 +457,13 @@ namespace AssignmentsEditor
 
             if (VM.Hdr.HasErrorOrgCd)
             {
-                errorMessage.Append(string.Format("{0}{1}", _validator.ErrorMessage(AbstractVMvalidator.ValidationEventArgs.ErrorCdVals.WrongProvCd), Environment.NewLine));
+                errorMessage.Append(string.Format("{0}{1}", _validator.ErrorMessage(AbstractVMvalidator.ValidationEventArgs.ErrorCdVals.OrgCd), Environment.NewLine));
                 hasError = true;
             }
 
             if (VM.Hdr.HasErrorProductCd)
             {
-                errorMessage.Append(string.Format("{0}{1}", _validator.ErrorMessage(AbstractVMvalidator.ValidationEventArgs.ErrorCdVals.WrongIdentCd), Environment.NewLine));
+                errorMessage.Append(string.Format("{0}{1}", _validator.ErrorMessage(AbstractVMvalidator.ValidationEventArgs.ErrorCdVals.Product), Environment.NewLine));
                 hasError = true;
             }
 
@@ -492,9 +492,9 @@ namespace AssignmentsEditor
                         // The message for a bad reference code depends on the AFM check flag; the
                         // check itself is in the row's HasErrorRefCd.
                         if (VM.EnableAFMcheck)
-                            msgArg = AbstractVMvalidator.ValidationEventArgs.ErrorCdVals.AccountHolderAFM;
+                            msgArg = AbstractVMvalidator.ValidationEventArgs.ErrorCdVals.RefCdAFM;
                         else
-                            msgArg = AbstractVMvalidator.ValidationEventArgs.ErrorCdVals.AccountHolderIdentNum;
+                            msgArg = AbstractVMvalidator.ValidationEventArgs.ErrorCdVals.RefCd;
 
                         txErr.Append(string.Format("#{0}:{1}{2}", tx.RecordPosition, _validator.ErrorMessage(msgArg), Environment.NewLine));
                         hasError = true;

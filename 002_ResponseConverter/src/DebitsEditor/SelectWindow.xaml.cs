@@ -15,7 +15,7 @@ namespace DebitsEditor
         {
             // Closing this window after showing the next keeps the application alive, since the
             // new window is already open when this one goes.
-            MainWindow m = new MainWindow();
+            ResponseConverter.ManualEntryForm m = new ResponseConverter.ManualEntryForm();
             m.Show();
             this.Close();
         }

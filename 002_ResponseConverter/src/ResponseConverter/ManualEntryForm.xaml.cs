@@ -459,11 +459,11 @@ namespace ResponseConverter {
                 HasErrors = true;
             }
             if (VM.Hdr.HasErrorOrgAccount) {
-                hdrValidations.Append(String.Format("{0}{1}", _validator.ErrorMessage(AbstractVMvalidator.ValidationEventArgs.ErrorCdVals.OrgAccount), Environment.NewLine));
+                hdrValidations.Append(String.Format("{0}{1}", _validator.ErrorMessage(AbstractVMvalidator.ValidationEventArgs.ErrorCdVals.IBAN), Environment.NewLine));
                 HasErrors = true;
             }
             if (VM.Hdr.HasErrorProductCd) {
-                hdrValidations.Append(String.Format("{0}{1}", _validator.ErrorMessage(AbstractVMvalidator.ValidationEventArgs.ErrorCdVals.IndicationOfPayment), Environment.NewLine));
+                hdrValidations.Append(String.Format("{0}{1}", _validator.ErrorMessage(AbstractVMvalidator.ValidationEventArgs.ErrorCdVals.Product), Environment.NewLine));
                 HasErrors = true;
             }
             if (VM.Hdr.HasErrorDueDate) { 
@@ -490,11 +490,11 @@ namespace ResponseConverter {
                         // The same HasErrorAFM flag is reported with a different message depending
                         // on EnableAFMcheck: the VAT-number message when checking is on, and the
                         // empty-field message when it is off.
-                        txValidation.Append(String.Format("#{0}:{1}{2}", entry.RecordPosition, VM.EnableAFMcheck ? _validator.ErrorMessage(AbstractVMvalidator.ValidationEventArgs.ErrorCdVals.AFMwrongVAT) : _validator.ErrorMessage(AbstractVMvalidator.ValidationEventArgs.ErrorCdVals.AFMwrongEmpty), Environment.NewLine));
+                        txValidation.Append(String.Format("#{0}:{1}{2}", entry.RecordPosition, VM.EnableAFMcheck ? _validator.ErrorMessage(AbstractVMvalidator.ValidationEventArgs.ErrorCdVals.AFM) : _validator.ErrorMessage(AbstractVMvalidator.ValidationEventArgs.ErrorCdVals.RefCd), Environment.NewLine));
                         HasErrors = true;
                     }
                     if (entry.HasErrorReason) {
-                        txValidation.Append(String.Format("#{0}:{1}{2}", entry.RecordPosition, _validator.ErrorMessage(AbstractVMvalidator.ValidationEventArgs.ErrorCdVals.Reason), Environment.NewLine));
+                        txValidation.Append(String.Format("#{0}:{1}{2}", entry.RecordPosition, _validator.ErrorMessage(AbstractVMvalidator.ValidationEventArgs.ErrorCdVals.RemitanceInfo), Environment.NewLine));
                         HasErrors = true;
                     }
                     if (entry.HasErrorMandatorName) {
