@@ -132,5 +132,16 @@ namespace ConversionLib.Tests
             File.WriteAllText(file, System.Text.RegularExpressions.Regex.Replace(xml, "(<Sndr>.*?</Sndr>)(\\s*)(<Rcvr>.*?</Rcvr>)", "$3$2$1"));
             Assert.Contains("(A' έλεγχος)", Assert.Throws<Exception>(() => XsdValidate.ValidateXml(file)).Message);
         }
+
+        [Fact]
+        public void SchemaCheck_FollowsNoSchemaLocationTheFileNames()
+        {
+            string file = TestFiles.CopyData("debit-response.xml", "DDD1234RESP.XML", "<CstmrPmtStsRpt>",
+                "<CstmrPmtStsRpt xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\" xsi:schemaLocation=\"urn:sender sender.xsd\"><Note xmlns=\"urn:sender\">Δεκέμβριος</Note>");
+            File.WriteAllText(Path.Combine(Path.GetDirectoryName(file), "sender.xsd"),
+                "<xs:schema xmlns:xs=\"http://www.w3.org/2001/XMLSchema\" targetNamespace=\"urn:sender\"><xs:element name=\"Note\" type=\"xs:int\" /></xs:schema>");
+
+            XsdValidate.ValidateXml(file);
+        }
     }
 }

@@ -69,7 +69,7 @@ namespace ConversionLib
             try
             {
                 XmlSerializer serializer = new XmlSerializer(typeof(DIASMDDFH));
-                using (FileStream fs = new FileStream(fullFileName, FileMode.Open))
+                using (FileStream fs = new FileStream(fullFileName, FileMode.Open, FileAccess.Read))
                 {
                     // Deserializing before building means a malformed file fails before any
                     // progress is reported.

@@ -17,13 +17,12 @@ namespace ConversionLib
         /// </summary>
         public static void ValidateXml(string fname)
         {
-            // ProcessSchemaLocation lets the file pull in schemas it names itself, on top of the
-            // eight embedded ones.
+            // Schema locations that the file names are not followed, so no schema is read from a
+            // path or host that the file chooses.
             XmlReaderSettings settings = new XmlReaderSettings();
 
             settings.ValidationType = ValidationType.Schema;
             settings.ValidationFlags |= XmlSchemaValidationFlags.ProcessInlineSchema;
-            settings.ValidationFlags |= XmlSchemaValidationFlags.ProcessSchemaLocation;
             settings.ValidationFlags |= XmlSchemaValidationFlags.ReportValidationWarnings;
 
             Assembly thisExe = System.Reflection.Assembly.GetExecutingAssembly();

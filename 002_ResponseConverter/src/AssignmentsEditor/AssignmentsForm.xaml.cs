@@ -325,15 +325,17 @@ namespace AssignmentsEditor
                     runner.WorkerReportsProgress = true;
                     runner.ProgressChanged += new ProgressChangedEventHandler(worker_ProgressChanged);
                     runner.DoWork += new DoWorkEventHandler(worker_DoWork_EditorToXml);
-                    // The live view model is handed to the worker, so edits made during the
-                    // conversion reach the generator.
+                    // The live view model is handed to the worker, so its rows can't be edited,
+                    // pasted, deleted or loaded until the conversion has finished.
+                    gridTx.IsEnabled = false;
+                    btnLoad.IsEnabled = false;
+                    runner.RunWorkerCompleted += (s, a) => { gridTx.IsEnabled = true; btnLoad.IsEnabled = true; };
                     runner.RunWorkerAsync(VM); //Pass in the current VM that has data bound to the UI.
 
                     // Runs right after the worker starts, without waiting for it. The counter is
-                    // saved, and the changes are marked as saved, even if the conversion later
-                    // fails.
+                    // saved even if the conversion later fails; the changes are marked as saved
+                    // only when it succeeds.
                     PersistRunnerStats();
-                    EditIsModified(false);
                 }
             }
             catch (Exception x)
@@ -369,6 +371,7 @@ namespace AssignmentsEditor
 
                 this.Dispatcher.Invoke(new Action(() => { this.txtConsole.AppendText(string.Format("{0}{1} - Επεξεργασία εγγραφών & δημιουργία αρχείων.", Environment.NewLine, String.Format("{0:T}", DateTime.Now))); }), new object[0]);
                 assignmentsRunner.GenerateAssignmentsXML(arg.FilePathOutput, arg);
+                this.Dispatcher.Invoke(new Action(() => { EditIsModified(false); }), new object[0]);
                 this.Dispatcher.Invoke(new Action(() => { this.txtConsole.AppendText(string.Format("{0}{1} - Η διαδικασία ολοκληρώθηκε.{0}", Environment.NewLine, String.Format("{0:T}", DateTime.Now))); }), new object[0]);
 
                 this.Dispatcher.Invoke(new Action(() => { this.txtConsole.Focus(); this.txtConsole.CaretIndex = this.txtConsole.Text.Length; this.txtConsole.ScrollToEnd(); }), new object[0]);
@@ -604,13 +607,21 @@ namespace AssignmentsEditor
 
         private void btnSave_Click(object sender, RoutedEventArgs e)
         {
-            SaveFileDialog ofd = new SaveFileDialog();
-            ofd.Filter = "All files (*.*)|*.*";
-            if (ofd.ShowDialog() == true)
+            try
             {
-                PersistUserData(ofd.FileName);
-                EditIsModified(false);
-                VM.HasNoError = !Report();
+                SaveFileDialog ofd = new SaveFileDialog();
+                ofd.Filter = "All files (*.*)|*.*";
+                if (ofd.ShowDialog() == true)
+                {
+                    PersistUserData(ofd.FileName);
+                    EditIsModified(false);
+                    VM.HasNoError = !Report();
+                }
+            }
+            catch (Exception x)
+            {
+                MessageBox.Show(x.Message, "Σφάλμα!", MessageBoxButton.OK, MessageBoxImage.Error);
+                _evh.WriteToEventViewer(x, "Application");
             }
         }
 

@@ -73,7 +73,7 @@ namespace ResponseConverter
                 tr.MandatorName = cells[2];
                 // A missing signing date defaults to today, formatted as two-digit day and month
                 // plus a four-digit year.
-                tr.SigningDate = !string.IsNullOrEmpty(cells[3]) ? cells[3] : DateTime.Now.Date.ToString("dd/MM/yyyy");
+                tr.SigningDate = !string.IsNullOrEmpty(cells[3]) ? cells[3] : DateTime.Now.Date.ToString("dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture);
                 tr.AFM = cells[4];
                 tr.SequenceType = "RCUR";
 

@@ -324,11 +324,14 @@ namespace ResponseConverter {
                     BackgroundWorker worker = new BackgroundWorker() { WorkerReportsProgress = true };
                     worker.ProgressChanged += worker_ProgressChanged;
                     worker.DoWork += worker_DoWork_EditorToXml;
-                    // The XML is generated on a worker thread. PersistRunnerStats and the reset of
-                    // the modified flag run right away and do not wait for it to finish.
+                    // The XML is generated on a worker thread. PersistRunnerStats runs right away and
+                    // does not wait for it; the modified flag is reset only when it succeeds. The rows
+                    // can't be edited, pasted, deleted or loaded until it has finished.
+                    gridTx.IsEnabled = false;
+                    btnLoad.IsEnabled = false;
+                    worker.RunWorkerCompleted += (s, a) => { gridTx.IsEnabled = true; btnLoad.IsEnabled = true; };
                     worker.RunWorkerAsync(VM);
                     PersistRunnerStats();
-                    EditIsModified(false);
                 }
             } catch (Exception x) {
                 MessageBox.Show(x.Message, "Σφάλμα!", MessageBoxButton.OK, MessageBoxImage.Error);
@@ -348,8 +351,7 @@ namespace ResponseConverter {
         void worker_DoWork_EditorToXml(object sender, DoWorkEventArgs e) {
             try {
                 // This local shadows the form's VM property. It is the same instance that was
-                // passed to RunWorkerAsync, so rows edited during the conversion can still change
-                // what gets written.
+                // passed to RunWorkerAsync; its rows are locked from the grid while this runs.
                 InstantPaymentVM VM = (e.Argument as InstantPaymentVM);
 
                 // Every UI touch from the worker goes through Dispatcher.Invoke, because WPF
@@ -369,6 +371,9 @@ namespace ResponseConverter {
                     txtConsole.AppendText(String.Format("{0}{1} - Επεξεργασία εγγραφών & δημιουργία αρχείων.", Environment.NewLine, String.Format("{0:T}", DateTime.Now)));
                 });
                 agrObj.GenerateXML(VM.FilePathOutput, VM);
+                Dispatcher.Invoke(() => {
+                    EditIsModified(false);
+                });
 
                 Dispatcher.Invoke(() => {
                     txtConsole.AppendText(String.Format("{0}{1} - Η διαδικασία ολοκληρώθηκε.{0}", Environment.NewLine, String.Format("{0:T}", DateTime.Now)));
@@ -565,17 +570,21 @@ namespace ResponseConverter {
             }
         }
         /// <summary>
-        /// There is no try/catch here, unlike the other handlers, so a failed write ends up in the
-        /// AppDomain handler.
+        /// A failed write is shown and logged, and the draft stays marked as modified.
         /// </summary>
         private void btnSave_Click(object sender, RoutedEventArgs e) {
-            Microsoft.Win32.SaveFileDialog dlg = new Microsoft.Win32.SaveFileDialog();
-            dlg.Filter = "All files (*.*)|*.*";
-            if (dlg.ShowDialog() == true) {
+            try {
+                Microsoft.Win32.SaveFileDialog dlg = new Microsoft.Win32.SaveFileDialog();
+                dlg.Filter = "All files (*.*)|*.*";
+                if (dlg.ShowDialog() == true) {
 
-                PersistUserData(dlg.FileName);
-                EditIsModified(false);
-                VM.HasNoError = !Report();
+                    PersistUserData(dlg.FileName);
+                    EditIsModified(false);
+                    VM.HasNoError = !Report();
+                }
+            } catch (Exception x) {
+                MessageBox.Show(x.Message, "Σφάλμα!", MessageBoxButton.OK, MessageBoxImage.Error);
+                _evh.WriteToEventViewer(x, "Application");
             }
         }
         private void CheckBox_Checked(object sender, RoutedEventArgs e) {

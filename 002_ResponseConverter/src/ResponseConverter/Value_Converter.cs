@@ -35,8 +35,8 @@ namespace ResponseConverter
     }
 
     /// <summary>
-    /// Maps a "0"/"1" flag to visibility: "0" shows the element, "1" and any other text collapse
-    /// it. A null value returns false rather than a Visibility.
+    /// Maps a "0"/"1" flag to visibility: "0" shows the element, "1", any other text and null
+    /// collapse it.
     /// </summary>
     public class VisibilityConverter : IValueConverter
     {
@@ -44,7 +44,7 @@ namespace ResponseConverter
         {
             if (value == null)
             {
-                return false;
+                return Visibility.Collapsed;
             }
 
             switch (value.ToString())

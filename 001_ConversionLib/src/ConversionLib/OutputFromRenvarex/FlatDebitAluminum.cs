@@ -28,7 +28,7 @@ namespace ConversionLib.OutputFromRenvarex
                                 // set and look like a second date.
                                 if (txInfAndSts.OrgnlTxRef.ReqdColltnDtSpecified)
                                 {
-                                    collectionDates.Add(txInfAndSts.OrgnlTxRef.ReqdColltnDt);
+                                    collectionDates.Add(txInfAndSts.OrgnlTxRef.ReqdColltnDt.Date);
                                 }
                             }
                         }
@@ -54,7 +54,7 @@ namespace ConversionLib.OutputFromRenvarex
                                     {
                                         foreach (var relatedDate in txDtl.RltdDts.Prtry)
                                         {
-                                            collectionDates.Add(relatedDate.Dt.Item);
+                                            collectionDates.Add(relatedDate.Dt.Item.Date);
                                         }
                                     }
                                 }
@@ -63,8 +63,8 @@ namespace ConversionLib.OutputFromRenvarex
                     }
                 }
                 // The set removes repeated dates, so many transactions sharing one collection date
-                // still count as one. Values compare as full DateTime, so the same day with
-                // different times counts as two.
+                // still count as one. Only the day is kept, so the same day with different times
+                // counts as one.
                 if (collectionDates.Count > 1)
                 {
                     throw new Exception("There was an error generating the header. The CustomerPaymentStatusReportV03(pain.002.001.03) and BankToCustomerDebitCreditNotificationV03(camt.054.001.03) contain multiple collection dates.");

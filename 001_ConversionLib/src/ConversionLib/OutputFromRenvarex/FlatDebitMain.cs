@@ -111,7 +111,7 @@ namespace ConversionLib.OutputFromRenvarex
             {
                 KWD_REC = "03",
                 FILLER1 = " ",
-                KWD_PAG_ENTOL = (mandateId ?? "").PadRight(15),
+                KWD_PAG_ENTOL = (mandateId ?? "").PadRight(15).Substring(0, 15),
                 FILLER2 = " ",
                 POSO = FormatAmount(amount),
                 FILLER3 = " ",

@@ -103,7 +103,7 @@ namespace ConversionLib.OutputFromRenvarex
                                 /// (Κενό)
                                 FILLER1 = " ",
                                 /// Αριθμός αναφοράς Πάγιας Εντολής με αριστερή στοίχιση(ΑΡ-ΑΝΑΦ-ΠΕ-ΑΝΤ)*
-                                KWD_PAG_ENTOL = mndtInfrm.MndtId.PadRight(15),
+                                KWD_PAG_ENTOL = mndtInfrm.MndtId.PadRight(15).Substring(0, 15),
                                 /// (Κενό)
                                 FILLER2 = " ",
                                 /// (Κενό)

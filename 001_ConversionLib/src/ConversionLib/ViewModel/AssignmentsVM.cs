@@ -270,7 +270,7 @@ namespace ConversionLib.ViewModel
             /// SigningDate message asks for, so a new row begins valid. For 5 March 2024 the value
             /// is "05/03/2024".
             /// </summary>
-            private string _SigningDate = DateTime.Now.ToString("dd/MM/yyyy");
+            private string _SigningDate = DateTime.Now.ToString("dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture);
             private bool _HasErrorRefCd = true;
             private bool _HasErrorDebitAccount = true;
             private bool _HasErrorMandatorName = true;

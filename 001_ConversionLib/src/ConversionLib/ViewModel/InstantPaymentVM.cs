@@ -465,13 +465,12 @@ namespace ConversionLib.ViewModel
                 {
                     if (value != _Amount)
                     {
+                        // Surrounding spaces are trimmed first, so " 007" becomes "007" and then "7".
+                        value = value.Trim();
                         // Leading zeros are removed before the check, so "0012.50" is stored as
                         // "12.50". An input of only zeros becomes empty and is validated as empty.
                         // A null value throws here.
                         value = value.TrimStart(new Char[] { '0' });
-                        // Surrounding spaces are trimmed after the zero strip, so " 007" keeps its
-                        // zeros: the leading space stops TrimStart, and the result is "007".
-                        value = value.Trim();
                         
                         // The check runs on the cleaned text, and the cleaned text is what gets
                         // stored, so the shown value can differ from what was typed.
