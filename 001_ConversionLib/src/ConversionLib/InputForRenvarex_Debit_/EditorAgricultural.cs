@@ -28,22 +28,22 @@ namespace ConversionLib.InputForRenvarex_Debit_
         /// </summary>
         protected GroupHeader39 GenerateGrpHdr(string ttlRecs, decimal ttlAmt, string orgId)
         {
-            var reval = new GroupHeader39();
-            reval.MsgId = "SEPY" + orgId + DateTime.Now.ToString("yyyyMMddHHmmss");
-            reval.CreDtTm = DateTime.Now;
-            reval.NbOfTxs = ttlRecs;
-            reval.CtrlSum = ttlAmt;
-            reval.CtrlSumSpecified = true;
-            reval.InitgPty = new PartyIdentification323();
-            reval.InitgPty.Id = new Party6Choice3();
-            reval.InitgPty.Id.Item = new PersonIdentification54();
+            var grpHdr = new GroupHeader39();
+            grpHdr.MsgId = "SEPY" + orgId + DateTime.Now.ToString("yyyyMMddHHmmss");
+            grpHdr.CreDtTm = DateTime.Now;
+            grpHdr.NbOfTxs = ttlRecs;
+            grpHdr.CtrlSum = ttlAmt;
+            grpHdr.CtrlSumSpecified = true;
+            grpHdr.InitgPty = new PartyIdentification323();
+            grpHdr.InitgPty.Id = new Party6Choice3();
+            grpHdr.InitgPty.Id.Item = new PersonIdentification54();
             GenericPersonIdentification14 o = new GenericPersonIdentification14();
             o.Id = orgId;
             o.SchmeNm = new PersonIdentificationSchemeName1Choice4();
             o.SchmeNm.ItemElementName = ItemChoiceType45.Prtry;
             o.SchmeNm.Item = "SEPA";
-            ((PersonIdentification54)reval.InitgPty.Id.Item).Othr = new[] { o};
-            return reval;
+            ((PersonIdentification54)grpHdr.InitgPty.Id.Item).Othr = new[] { o};
+            return grpHdr;
         }
         
         protected List<PaymentInstructionInformation4> GeneratePmntInf(InstantPaymentVM vm)
@@ -160,25 +160,25 @@ namespace ConversionLib.InputForRenvarex_Debit_
             // the same list.
             xmlDoc.GrpHdr = GenerateGrpHdr(vm.TransList.Count.ToString(), vm.TransList.Select(x => Convert.ToDecimal(x.Amount)).Sum(), vm.Hdr.OrgCd);
             xmlDoc.PmtInf = GeneratePmntInf(vm).ToArray();
-            HeaderType zmy = new HeaderType();
-            zmy.Sndr = vm.Hdr.OrgCd;
-            zmy.Rcvr = "ETHNGRAA";
+            HeaderType hdr = new HeaderType();
+            hdr.Sndr = vm.Hdr.OrgCd;
+            hdr.Rcvr = "ETHNGRAA";
             // FileRef is the org code plus a 12-digit timestamp, right-padded with zeros to 16
             // characters. If the org code is longer than 4 characters, the result exceeds 16,
             // because PadRight never truncates.
-            zmy.FileRef = $"{vm.Hdr.OrgCd}{DateTime.Now.ToString("yyMMddHHmmss")}".PadRight(16, '0');
-            zmy.SrvcID = "ΣΑΧ";
-            zmy.TstCode = "P";
-            zmy.FType = "XDD";
-            zmy.NumGrp = "1";
+            hdr.FileRef = $"{vm.Hdr.OrgCd}{DateTime.Now.ToString("yyMMddHHmmss")}".PadRight(16, '0');
+            hdr.SrvcID = "ΣΑΧ";
+            hdr.TstCode = "P";
+            hdr.FType = "XDD";
+            hdr.NumGrp = "1";
             DIASMDDFH grp = new DIASMDDFH();
             grp.CstmrDrctDbtInitn = new[] { xmlDoc };
-            grp.DIASFileHdr = zmy;
+            grp.DIASFileHdr = hdr;
             XmlSerializer s = new XmlSerializer(typeof(DIASMDDFH));
             // The file name uses the date and a two-digit FileCounter. Two runs on the same day
             // with the same counter overwrite each other, because of FileMode.Create.
             var path = Path.Combine(targetPath, $"DDD{vm.Hdr.OrgCd}{DateTime.Now.ToString("yyMMdd")}{vm.FileCounter.ToString().PadLeft(2,'0')}.XMI");
-            System.IO.FileStream fs = System.IO.File.Open(path, System.IO.FileMode.Create, System.IO.FileAccess.ReadWrite);
+            FileStream fs = File.Open(path, FileMode.Create, FileAccess.ReadWrite);
             try
             {
                 // UTF8Encoding(false) writes no byte-order mark. Disposing the writer also closes
@@ -188,9 +188,9 @@ namespace ConversionLib.InputForRenvarex_Debit_
                     s.Serialize(file, grp);
                 }
             }
-            catch (Exception exx)
+            catch (Exception ex)
             {
-                throw new Exception(string.Format("Something went wrong during serialization :"), exx);
+                throw new Exception("Something went wrong during serialization :", ex);
             }
             finally
             {
@@ -202,43 +202,42 @@ namespace ConversionLib.InputForRenvarex_Debit_
             XsdValidate.ValidateXml(path);
         }
         
-        #region DDD Environlmental
+        #region DDD Environmental
 
         protected GroupHeader34 GenerateAssignmentsGrpHdr(string orgId, string product)
         {
-            var reval = new GroupHeader34();
-            reval.MsgId = "SEPA" + orgId + DateTime.Now.ToString("yyyyMMddHHmmss");
-            reval.CreDtTm = DateTime.Now;
-            reval.ClrSys = new ClearingSystemIdentification1Choice();
-            reval.ClrSys.Item = "RENVAREX";
-            reval.InitgPty = new PartyIdentification32();
-            reval.InitgPty.Id = new Party6Choice();
-            reval.InitgPty.Id.Item = new PersonIdentification51();
+            var grpHdr = new GroupHeader34();
+            grpHdr.MsgId = "SEPA" + orgId + DateTime.Now.ToString("yyyyMMddHHmmss");
+            grpHdr.CreDtTm = DateTime.Now;
+            grpHdr.ClrSys = new ClearingSystemIdentification1Choice();
+            grpHdr.ClrSys.Item = "RENVAREX";
+            grpHdr.InitgPty = new PartyIdentification32();
+            grpHdr.InitgPty.Id = new Party6Choice();
+            grpHdr.InitgPty.Id.Item = new PersonIdentification51();
             GenericPersonIdentification11 o = new GenericPersonIdentification11();
             o.Id = orgId;
             o.SchmeNm = new PersonIdentificationSchemeName1Choice1();
             o.SchmeNm.ItemElementName = ItemChoiceType17.Prtry;
             o.SchmeNm.Item = "SEPA";
-            ((PersonIdentification51)reval.InitgPty.Id.Item).Othr = new[] { o };
-            reval.DbtrAgt = new BranchAndFinancialInstitutionIdentification4();
-            reval.DbtrAgt.FinInstnId = new FinancialInstitutionIdentification7();
-            reval.DbtrAgt.FinInstnId.BIC = "ETHNGRAA";
-            reval.TxCd = GroupHeader34TxCd.MAND;
-            reval.TxCd = GroupHeader34TxCd.MAND;
-            reval.PmtTpInf = new PaymentTypeInformation22();
-            reval.PmtTpInf.SvcLvl = new ServiceLevel8Choice();
-            reval.PmtTpInf.SvcLvl.ItemElementName = ItemChoiceType20.Cd;
-            reval.PmtTpInf.SvcLvl.Item = "SEPA";
-            reval.PmtTpInf.LclInstrm = new LocalInstrument2Choice();
-            reval.PmtTpInf.LclInstrm.ItemElementName = ItemChoiceType21.Cd;
-            reval.PmtTpInf.LclInstrm.Item = product;
-            return reval;
+            ((PersonIdentification51)grpHdr.InitgPty.Id.Item).Othr = new[] { o };
+            grpHdr.DbtrAgt = new BranchAndFinancialInstitutionIdentification4();
+            grpHdr.DbtrAgt.FinInstnId = new FinancialInstitutionIdentification7();
+            grpHdr.DbtrAgt.FinInstnId.BIC = "ETHNGRAA";
+            grpHdr.TxCd = GroupHeader34TxCd.MAND;
+            grpHdr.PmtTpInf = new PaymentTypeInformation22();
+            grpHdr.PmtTpInf.SvcLvl = new ServiceLevel8Choice();
+            grpHdr.PmtTpInf.SvcLvl.ItemElementName = ItemChoiceType20.Cd;
+            grpHdr.PmtTpInf.SvcLvl.Item = "SEPA";
+            grpHdr.PmtTpInf.LclInstrm = new LocalInstrument2Choice();
+            grpHdr.PmtTpInf.LclInstrm.ItemElementName = ItemChoiceType21.Cd;
+            grpHdr.PmtTpInf.LclInstrm.Item = product;
+            return grpHdr;
         }
         /// <summary>
         /// Builds one mandate record per input row, in input order. Only OOFF and RCUR are accepted
         /// here. The signing date must be exactly dd/MM/yyyy, otherwise the method throws.
         /// </summary>
-        protected List <MandateInformation20> GenerateMndtInf(ConversionLib.ViewModel.AssignmentsVM vm, string orgId)
+        protected List <MandateInformation20> GenerateMndtInf(AssignmentsVM vm, string orgId)
         {
             var count = 0;
             var allRecs = vm.TransList.Count;
@@ -337,13 +336,12 @@ namespace ConversionLib.InputForRenvarex_Debit_
         {
             string mod97 = string.Empty;
             string numToProc = string.Empty;
-            string elegxos = string.Empty;
             numToProc = "test";
             string splitCd;
             string accNo;
             Int32 SplitLength = 9;
             Int64 ModResult = 0;
-            Int64 IBAN2 = 0;
+            Int64 checkDigits = 0;
             if (value == null || value.Trim() == string.Empty || value.Length != 11)
             {
                 return "";
@@ -378,8 +376,8 @@ namespace ConversionLib.InputForRenvarex_Debit_
 
             // The IBAN rule gives check digits of 98 minus the remainder, a value from 1 to 98.
             // PadLeft turns 5 into "05", so the IBAN is always 27 characters long.
-            IBAN2 = 98 - ModResult;
-            return "GR" + IBAN2.ToString().PadLeft(2, '0') + "011" + splitCd + accNo;
+            checkDigits = 98 - ModResult;
+            return "GR" + checkDigits.ToString().PadLeft(2, '0') + "011" + splitCd + accNo;
         }
         /// <summary>
         /// Returns the last length characters, or the whole string when it is not longer than that.
@@ -394,26 +392,26 @@ namespace ConversionLib.InputForRenvarex_Debit_
             else
                 return value;
         }
-        public void GenerateAssignmentsXML(string targetPath, ConversionLib.ViewModel.AssignmentsVM vm)
+        public void GenerateAssignmentsXML(string targetPath, AssignmentsVM vm)
         {
 
             StndAlnMndtV20 xmlDoc = new StndAlnMndtV20();
             xmlDoc.GrpHdr = GenerateAssignmentsGrpHdr(vm.Hdr.OrgCd, vm.Hdr.ProductCd);
             xmlDoc.MndtInf = GenerateMndtInf(vm, vm.Hdr.OrgCd).ToArray();
-            HeaderType zmy = new HeaderType();
-            zmy.Sndr = vm.Hdr.OrgCd;
-            zmy.Rcvr = "ETHNGRAA";
-            zmy.FileRef = $"{vm.Hdr.OrgCd}{DateTime.Now.ToString("yyMMddHHmmss")}".PadRight(16, '0');
-            zmy.SrvcID = "ΣΑΧ";
-            zmy.TstCode = "P";
-            zmy.FType = "XDD";
-            zmy.NumGrp = "1";
+            HeaderType hdr = new HeaderType();
+            hdr.Sndr = vm.Hdr.OrgCd;
+            hdr.Rcvr = "ETHNGRAA";
+            hdr.FileRef = $"{vm.Hdr.OrgCd}{DateTime.Now.ToString("yyMMddHHmmss")}".PadRight(16, '0');
+            hdr.SrvcID = "ΣΑΧ";
+            hdr.TstCode = "P";
+            hdr.FType = "XDD";
+            hdr.NumGrp = "1";
             DIASMDDFH grp = new DIASMDDFH();
             grp.MndtInfrm = new[] { xmlDoc };
-            grp.DIASFileHdr = zmy;
+            grp.DIASFileHdr = hdr;
             XmlSerializer s = new XmlSerializer(typeof(DIASMDDFH));
             var path = Path.Combine(targetPath, $"DDD{vm.Hdr.OrgCd}{DateTime.Now.ToString("yyMMdd")}{vm.FileCounter.ToString().PadLeft(2,'0')}.XMI");
-            System.IO.FileStream fs = System.IO.File.Open(path, System.IO.FileMode.Create, System.IO.FileAccess.ReadWrite);
+            FileStream fs = File.Open(path, FileMode.Create, FileAccess.ReadWrite);
             try
             {
                 using (StreamWriter file = new StreamWriter(fs, new UTF8Encoding(false)))
@@ -421,9 +419,9 @@ namespace ConversionLib.InputForRenvarex_Debit_
                     s.Serialize(file, grp);
                 }
             }
-            catch (Exception exx)
+            catch (Exception ex)
             {
-                throw new Exception(string.Format("Something went wrong during serialization :"), exx);
+                throw new Exception("Something went wrong during serialization :", ex);
             }
             finally
             {
