@@ -112,16 +112,15 @@ namespace ConversionLib
                     if (!char.IsDigit(item))
                         alphaCounter++;
                 }
-                // Any non-digit in the four characters sends the code to "0006", the same value as
-                // Constants.ALUMINUM_ORGCD.
+                // Any non-digit in the four characters sends the code to Constants.ALUMINUM_ORGCD.
                 if (alphaCounter > 0)
-                    cd = "0006";
+                    cd = Constants.ALUMINUM_ORGCD;
 
                 var fullFname = FNameHndlr.GenerateCompliantFileName(folderOut, cd);
 
                 // An existing output file is never overwritten; the user has to pick another
                 // folder.
-                if (System.IO.File.Exists(Path.GetFullPath(fullFname)))
+                if (File.Exists(Path.GetFullPath(fullFname)))
                 {
                     throw new Exception(string.Format("Yπάρχει ήδη ένα αρχείο με όνομα {0}. Παρακαλώ επιλέξτε διαφορετική τοποθεσία για τη μετατροπή του αρχείου", fullFname));
                 }

@@ -238,7 +238,7 @@ namespace ConversionLib
         
 
 
-        //Νοτιφιε προπερτψ χανγε
+        //Notify property change
         public event PropertyChangedEventHandler PropertyChanged;
 
         /// <summary>

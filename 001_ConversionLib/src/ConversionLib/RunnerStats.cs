@@ -45,8 +45,7 @@ namespace ConversionLib
             var xmlSer = new XmlSerializer(typeof(RunnerStats[]), new XmlRootAttribute { ElementName = "RunnerStats" });
             using (StreamReader reader = new StreamReader(path, new UTF8Encoding(false)))
             {
-                var newDic = ((RunnerStats[])xmlSer.Deserialize(reader)).ToDictionary(i => i.date, i => i.counter);
-                return newDic;                
+                return ((RunnerStats[])xmlSer.Deserialize(reader)).ToDictionary(i => i.date, i => i.counter);
             }
         }
     }

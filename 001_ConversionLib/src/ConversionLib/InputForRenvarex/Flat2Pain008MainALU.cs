@@ -138,7 +138,7 @@ namespace ConversionLib.InputForRenvarex
                     D d = (D)rd;
                     ++cur;
                     // Rounded percentage: with 3 details the reports are 33, 67 and 100.
-                    this.RaiseProgressChanged((int)Math.Round((decimal)cur / (decimal)total * 100));
+                    this.RaiseProgressChanged((int)Math.Round((decimal)cur / total * 100));
 
                     DirectDebitTransactionInformation9 ddt = new DirectDebitTransactionInformation9();
 
@@ -199,12 +199,12 @@ namespace ConversionLib.InputForRenvarex
             where H: Flat2Pain008MainALU.Hdr
             where D: Flat2Pain008MainALU.Dtl
         {
-            CustomerDirectDebitInitiationV02 pain008V3 = new CustomerDirectDebitInitiationV02();
+            CustomerDirectDebitInitiationV02 pain008 = new CustomerDirectDebitInitiationV02();
 
             // CtrlSum is the sum of the detail amounts in cents divided by 100, so it uses the
             // same scale as each InstdAmt. The trailer totals are not used here.
-            pain008V3.GrpHdr = this.GenerateGrpHdr(Details.Count.ToString(), Details.Select(x => Convert.ToDecimal(((D)x).InstructedAmount)).Sum() / 100, this._indt.OrgFormat.Trim() == "2" ? Constants.ALUMINUM_ORGCD : ((H)this.Header).KWD_ORG);
-            pain008V3.PmtInf = GeneratePmntInf<H, D>().ToArray();
+            pain008.GrpHdr = this.GenerateGrpHdr(Details.Count.ToString(), Details.Select(x => Convert.ToDecimal(((D)x).InstructedAmount)).Sum() / 100, this._indt.OrgFormat.Trim() == "2" ? Constants.ALUMINUM_ORGCD : ((H)this.Header).KWD_ORG);
+            pain008.PmtInf = GeneratePmntInf<H, D>().ToArray();
 
             var hdr = new HeaderType();
             hdr.Sndr = this._indt.OrgFormat.Trim() == "2" ? Constants.ALUMINUM_ORGCD : ((H)this.Header).KWD_ORG;
@@ -219,7 +219,7 @@ namespace ConversionLib.InputForRenvarex
             hdr.NumGrp = "1";
 
             var grp = new DIASMDDFH();
-            grp.CstmrDrctDbtInitn = new CustomerDirectDebitInitiationV02[] { pain008V3 };
+            grp.CstmrDrctDbtInitn = new CustomerDirectDebitInitiationV02[] { pain008 };
             grp.DIASFileHdr = hdr;
 
             var xs = new XmlSerializer(typeof(DIASMDDFH));

@@ -9,7 +9,7 @@ namespace ConversionLib.InputForRenvarex
 {
     public abstract class Raw_RecordHeader
     {
-        protected virtual void ParseTrailer(string rawLineText) { }
+        protected virtual void ParseHeader(string rawLineText) { }
     }
 
     public abstract class Raw_RecordDetail

@@ -10,11 +10,11 @@ namespace ConversionLib.OutputFromRenvarex
         {
             try
             {
-                HdrDbtALU hrd = new HdrDbtALU();
-                hrd.KWD_REC = "01";
-                hrd.FILLER1 = " ";
-                hrd.KWD_TRAP = "11";
-                hrd.FILLER2 = " ";
+                HdrDbtALU hdr = new HdrDbtALU();
+                hdr.KWD_REC = "01";
+                hdr.FILLER1 = " ";
+                hdr.KWD_TRAP = "11";
+                hdr.FILLER2 = " ";
                 HashSet<DateTime> collectionDates = new HashSet<DateTime>();
                 if (_doc.CstmrPmtStsRpt != null)
                 {
@@ -71,9 +71,9 @@ namespace ConversionLib.OutputFromRenvarex
                 }
                 // The date is exactly 10 characters, so the padding changes nothing when a date is
                 // present; an empty set yields 10 blanks, keeping later fields at fixed offsets.
-                hrd.DATE_EXOFL = collectionDates.Count == 0 ? new string(' ', 10) : collectionDates.Single().ToString("dd.MM.yyyy").PadRight(10);
-                hrd.FILLER3 = new string(' ', 234);
-                return hrd;
+                hdr.DATE_EXOFL = collectionDates.Count == 0 ? new string(' ', 10) : collectionDates.Single().ToString("dd.MM.yyyy").PadRight(10);
+                hdr.FILLER3 = new string(' ', 234);
+                return hdr;
             }
             catch (Exception e)
             {

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Text.RegularExpressions;
 using IbanValidator;
-using System.Windows;
 
 namespace ConversionLib.ViewModel
 {
@@ -271,20 +270,20 @@ namespace ConversionLib.ViewModel
             {
                 char[] chars = input.ToCharArray();
                 double power = 0;
-                double acLen, digit;
-                double intialSum = 0;
+                double checkDigit, digit;
+                double sum = 0;
                 for (var len = chars.Length; len >= 1; len--)
                 {
                     // Power 0 is the check digit itself, so it is skipped in the sum.
                     if (!power.Equals(0))
                     {
                         digit = int.Parse(chars[len - 1].ToString());
-                        intialSum += digit * Math.Pow(2, power);
+                        sum += digit * Math.Pow(2, power);
                     }
                     power++;
                 }
-                acLen = int.Parse(chars[chars.Length - 1].ToString());
-                if ((intialSum % 11 % 10) == acLen)
+                checkDigit = int.Parse(chars[chars.Length - 1].ToString());
+                if ((sum % 11 % 10) == checkDigit)
                 {
                     result = true;
                 }
